@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using static TouchOrbitCamera;
 
 CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 string show(Vector3 v) => $"({v.x:F2},{v.y:F2},{v.z:F2})";
@@ -39,6 +40,6 @@ for (var frame = 0; Console.ReadLine() is string line; frame++)
     }
     orbit.Update();
     orbit.LateUpdate();
-    Console.WriteLine($"x={orbit.x:F2} y={orbit.y:F2} pos={show(camera.transform.position)} tempScale={TouchOrbitCamera.tempScale:F2} " +
-        $"tempScale1={TouchOrbitCamera.tempScale1:F2} accel={show(orbit.getAccelerometer(Input.acceleration))}");
+    Console.WriteLine($"x={orbit.x:F2} y={orbit.y:F2} pos={show(camera.transform.position)} tempScale={tempScale:F2} " +
+        $"tempScale1={tempScale1:F2} accel={show(orbit.getAccelerometer(Input.acceleration))}");
 }

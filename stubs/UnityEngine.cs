@@ -12,7 +12,7 @@ public class Object
 
 public class GameObject : Object
 {
-    readonly List<Component> components = new();
+    readonly List<Component> components = [];
     public Transform transform;
 
     public GameObject() { transform = AddComponent<Transform>(); }
@@ -48,7 +48,7 @@ public class Transform : Component
         get
         {
             var forward = rotation * new Vector3(0, 0, 1);
-            float degrees(double radians) => (float)((radians * 180 / Math.PI % 360 + 360) % 360);
+            float degrees(double radians) => ((float)(radians * 180 / Math.PI) % 360 + 360) % 360;
             return new(degrees(Math.Asin(Math.Clamp(-forward.y, -1, 1))), degrees(Math.Atan2(forward.x, forward.z)),
                 degrees(Math.Atan2((rotation * new Vector3(1, 0, 0)).y, (rotation * new Vector3(0, 1, 0)).y)));
         }
@@ -78,10 +78,9 @@ public struct Quaternion
     public static Quaternion Euler(float x, float y, float z) =>
         new() { q = N.Quaternion.CreateFromYawPitchRoll(y * MathF.PI / 180, x * MathF.PI / 180, z * MathF.PI / 180) };
 
-    public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+    public static Quaternion FromToRotation(Vector3 from, Vector3 to)
     {
-        N.Vector3 a = fromDirection.n, b = toDirection.n;
-        var q = new N.Quaternion(N.Vector3.Cross(a, b), a.Length() * b.Length() + N.Vector3.Dot(a, b));
+        var q = new N.Quaternion(N.Vector3.Cross(from.n, to.n), from.n.Length() * to.n.Length() + N.Vector3.Dot(from.n, to.n));
         return new() { q = q == default ? N.Quaternion.Identity : N.Quaternion.Normalize(q) };
     }
 
@@ -115,11 +114,7 @@ public static class Screen { public static int width, height; }
 
 public enum TouchPhase { Began, Moved, Ended }
 
-public struct Touch
-{
-    public Vector2 position, deltaPosition;
-    public TouchPhase phase;
-}
+public struct Touch { public Vector2 position, deltaPosition; public TouchPhase phase; }
 
 public static class Input
 {

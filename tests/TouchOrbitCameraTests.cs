@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static TouchOrbitCamera;
@@ -15,7 +16,7 @@ public class TouchOrbitCameraTests
         Input.acceleration = new(0, 3, 4);
         var camera = new GameObject();
         camera.AddComponent<Rigidbody>();
-        camera.transform.rotation = Quaternion.Euler(20, 30, 0);
+        camera.transform.rotation = Quaternion.Euler(-10, 30, 0);
         orbit = camera.AddComponent<TouchOrbitCamera>();
         orbit.target = new GameObject().transform;
         orbit.Start();
@@ -34,9 +35,10 @@ public class TouchOrbitCameraTests
     static (double, double, double) Round(Vector3 v) => (Math.Round(v.x, 3), Math.Round(v.y, 3), Math.Round(v.z, 3));
 
     [Fact]
-    public void StartTakesAnglesFreezesRigidbodyAndSetsTouchArea()
+    public void StartKeepsPlacedAnglesFreezesRigidbodyAndSetsTouchArea()
     {
-        Assert.Equal((30.0, 20.0), (Math.Round(orbit.x, 3), Math.Round(orbit.y, 3)));
+        Frame();
+        Assert.Equal((350.0, 30.5, 0.0), Round(orbit.transform.eulerAngles));
         Assert.True(orbit.GetComponent<Rigidbody>().freezeRotation);
         Assert.True(TouchArea.Contains(new(0, 384)) && !TouchArea.Contains(new(0, 383)));
     }
@@ -68,9 +70,6 @@ public class TouchOrbitCameraTests
     [Fact]
     public void LateUpdatePlacesCameraAroundTargetWithPitchClamped()
     {
-        orbit.y = -100;
-        Frame();
-        Assert.Equal(-40, orbit.y);
         orbit.target.position = new(1, 2, 3);
         orbit.yMaxLimit = 90;
         orbit.x = 0.5f;
@@ -81,6 +80,12 @@ public class TouchOrbitCameraTests
         orbit.target = null;
         Frame();
         Assert.Equal(position, orbit.transform.position);
+    }
+
+    [Fact]
+    public void ClampAngleWrapsByWholeTurnThenClamps()
+    {
+        Assert.Equal([20f, 80, -40, -10, -40, 10], new[] { 20, 100, -100, 350, 190, -350 }.Select(angle => ClampAngle(angle, -40, 80)));
     }
 
     [Fact]

@@ -34,7 +34,7 @@ public class TouchOrbitCamera : MonoBehaviour
         TouchArea = new Rect(Screen.width * 0, Screen.height * 0.2f, Screen.width , Screen.height * 0.8f);
         calibrateAccelerometer();
         var angles = transform.eulerAngles;
-        x = angles.y;
+        x = -angles.y;
         y = angles.x;
 
         distanceCurrent = distanceInitial;
@@ -161,9 +161,9 @@ public class TouchOrbitCamera : MonoBehaviour
     public static float ClampAngle(float angle, float min, float max)
     {
         if (angle < -180)
-            angle += 180;
+            angle += 360;
         if (angle > 180)
-            angle -= 180;
+            angle -= 360;
         return Mathf.Clamp(angle, min, max);
     }
 
