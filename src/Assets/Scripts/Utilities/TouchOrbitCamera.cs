@@ -23,8 +23,8 @@ public class TouchOrbitCamera : MonoBehaviour
 
     bool right;
     bool left;
-    bool upperRight;
-    bool upperLeft;
+    bool up;
+    bool down;
 
     private Vector2 startPos;
     private Matrix4x4 calibrationMatrix;
@@ -80,14 +80,14 @@ public class TouchOrbitCamera : MonoBehaviour
                         if (Mathf.Sign(touch.position.y - startPos.y) > 0)
                         {
                             y -= (touch.position.y - startPos.y) / 90;
-                            upperRight = true;
-                            upperLeft = false;
+                            up = true;
+                            down = false;
                         }
                         else if (Mathf.Sign(touch.position.y - startPos.y) < 0)
                         {
                             y -= (touch.position.y - startPos.y) / 90;
-                            upperLeft = true;
-                            upperRight = false;
+                            down = true;
+                            up = false;
                         }
 
                         break;
