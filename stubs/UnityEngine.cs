@@ -66,6 +66,7 @@ public struct Vector3(float x, float y, float z)
 {
     public float x = x, y = y, z = z;
     public static Vector3 zero => default;
+    public static Vector3 one => new(1, 1, 1);
     public static Vector3 operator +(Vector3 a, Vector3 b) => of(a.n + b.n);
     internal N.Vector3 n => new(x, y, z);
     internal static Vector3 of(N.Vector3 v) => new(v.X, v.Y, v.Z);

@@ -173,7 +173,7 @@ public class TouchOrbitCamera : MonoBehaviour
 
         Quaternion rotateQuaternion = Quaternion.FromToRotation(new Vector3(352.1544f, 0, 0), accelerationSnapshot);
 
-        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, rotateQuaternion, new Vector3(1.0f, 1.0f, 1.0f));
+        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, rotateQuaternion, Vector3.one);
         calibrationMatrix = matrix.inverse;
     }
 
