@@ -177,10 +177,10 @@ public class TouchOrbitCamera : MonoBehaviour
         calibrationMatrix = matrix.inverse;
     }
 
-    public virtual Vector3 getAccelerometer(Vector3 accelerator)
+    public virtual Vector3 getAccelerometer(Vector3 acceleration)
     {
 
-        return calibrationMatrix.MultiplyVector(accelerator);
+        return calibrationMatrix.MultiplyVector(acceleration);
     }
 
 
